@@ -12,7 +12,7 @@ public abstract class SceneTest
 
 	protected static GameObject Make(string tag, params Type[] components) => new GameObject(tag, components) { tag = tag };
 
-	protected static GameObject Child(GameObject parent, Vector3 at, string tag = "Untagged")
+	protected static GameObject Child(GameObject parent, Vector3 at = default, string tag = "Untagged")
 	{
 		GameObject child = Make(tag);
 		child.transform.SetParent(parent.transform);
