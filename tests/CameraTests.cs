@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -24,11 +25,13 @@ public class CameraTests : SceneTest
 		picker.targets = new[] { Make("A"), Make("B"), Make("C") };
 		Engine.Run(2.9f);
 		Assert.Null(follow.target);
-		for (int i = 0; i < 10; i++)
+		var picked = new HashSet<Transform>();
+		for (int i = 0; i < 30; i++)
 		{
 			Engine.Run(3f);
-			Assert.Contains(follow.target, new[] { picker.targets[0].transform, picker.targets[1].transform });
+			picked.Add(follow.target);
 		}
+		Assert.True(picked.SetEquals(new[] { picker.targets[0].transform, picker.targets[1].transform }));
 	}
 
 	[Fact]

@@ -39,6 +39,16 @@ public class EnemyTests : SceneTest
 		return Vector3.Distance(before, enemy.transform.position) > 1e-4f;
 	}
 
+	// Within range it holds its walk, and fires its first bullets a second later.
+	void HoldsAndFires(GameObject enemy, int bullets)
+	{
+		Engine.Run(0.9f);
+		Assert.False(Walks(enemy));
+		Assert.Empty(Bullets());
+		Engine.Run(0.2f);
+		Assert.Equal(bullets, Bullets().Length);
+	}
+
 	// Down, it hides itself after the given delay, and the level is complete.
 	void HidesAfter(GameObject enemy, float seconds)
 	{
@@ -81,11 +91,7 @@ public class EnemyTests : SceneTest
 		car.gpc = Controller();
 		car.speed = 20f;
 		EnemyRobotScript.EnemyDead = 0;
-		Engine.Run(0.9f);
-		Assert.False(Walks(enemy));
-		Assert.Empty(Bullets());
-		Engine.Run(0.2f);
-		Assert.Equal(2, Bullets().Length);
+		HoldsAndFires(enemy, 2);
 		Near(Bullets()[0].transform.forward * 20f, Bullets()[0].GetComponent<Rigidbody>().velocity);
 		Assert.Same(rider, car.Player);
 		rider.transform.localPosition = new Vector3(0f, 0f, -20f);
@@ -119,11 +125,7 @@ public class EnemyTests : SceneTest
 		plane.SecondRobobulletSpawn = Child(enemy, new Vector3(1f, 0f, 1f)).transform;
 		plane.roboHealthbar = healthBar;
 		plane.speed = 20f;
-		Engine.Run(0.9f);
-		Assert.False(Walks(enemy));
-		Assert.Empty(Bullets());
-		Engine.Run(0.2f);
-		Assert.Equal(2, Bullets().Length);
+		HoldsAndFires(enemy, 2);
 		Hit(enemy, "PlaneBullet");
 		Assert.Equal(0.65f, healthBar.fillAmount, 3);
 		Hit(enemy, "PlayerBullet");
@@ -152,13 +154,11 @@ public class EnemyTests : SceneTest
 		Assert.True(Walks(enemy));
 		Assert.Equal("walk", animator.state);
 		enemy.transform.localPosition = new Vector3(0f, 0f, 30f);
-		Assert.False(Walks(enemy));
+		HoldsAndFires(enemy, 1);
 		Near(new Vector3(0f, 0f, -1f), enemy.transform.forward);
-		Engine.Run(1f);
 		Assert.Equal("shoot", animator.state);
-		GameObject bullet = Assert.Single(Bullets());
 		Vector3 aim = pointer.transform.position - robot.enemybulletSpawn.position;
-		Near(aim * (1f / aim.magnitude), bullet.transform.forward);
+		Near(aim * (1f / aim.magnitude), Bullets()[0].transform.forward);
 
 		Hit(enemy, "PlayerBullet");
 		Strike(enemy, "PlayerHand");
