@@ -31,7 +31,7 @@ public class EnemyTests : SceneTest
 
 	static void Strike(GameObject enemy, string tag) => enemy.SendMessage("OnTriggerEnter", Make(tag, typeof(BoxCollider)).GetComponent<Collider>());
 
-	// Still moving along its walk over two frames, or held.
+	// Whether its walk moves it over the next frame.
 	static bool Walks(GameObject enemy)
 	{
 		Vector3 before = enemy.transform.position;
@@ -63,9 +63,8 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void DestroyBulletRemovesTheBulletAfterThreeSecondsOrOnAHit()
 	{
-		GameObject prefab = bulletPrefab;
-		var flying = (GameObject)Object.Instantiate(prefab, new Vector3(1f, 2f, 3f), Quaternion.identity);
-		var hitting = (GameObject)Object.Instantiate(prefab, Vector3.up, Quaternion.identity);
+		var flying = (GameObject)Object.Instantiate(bulletPrefab, new Vector3(1f, 2f, 3f), Quaternion.identity);
+		var hitting = (GameObject)Object.Instantiate(bulletPrefab, Vector3.up, Quaternion.identity);
 		Engine.Frame();
 		hitting.SendMessage("OnCollisionEnter", new Collision(Make("Wall")));
 		Assert.True(hitting == null);
@@ -73,7 +72,7 @@ public class EnemyTests : SceneTest
 		Assert.True(flying != null);
 		Engine.Run(0.2f);
 		Assert.True(flying == null);
-		Assert.True(prefab != null);
+		Assert.True(bulletPrefab != null);
 	}
 
 	[Fact]
