@@ -37,7 +37,7 @@ public class DinoTransformation : MonoBehaviour
             // Instant 3.5 unit lunge in local forward, not a physics move.
             Player.transform.Translate(Vector3.forward * 3.5f);
             joystick.SetActive(false);
-            StartCoroutine(JoystiockOn());
+            StartCoroutine(JoystickOn());
             StartCoroutine(JumpButtonWait());
         }       
     }
@@ -62,7 +62,7 @@ public class DinoTransformation : MonoBehaviour
             Player.GetComponent<Animator>().Play("punch");
             PunchButton.SetActive(false);
             joystick.SetActive(false);
-            StartCoroutine(JoystiockOn());
+            StartCoroutine(JoystickOn());
             StartCoroutine(PunchButtonWait());
         }
     }
@@ -75,7 +75,7 @@ public class DinoTransformation : MonoBehaviour
     /// Joystick comes back after 1.2 s whichever action started it; overlapping calls each
     /// re-enable it.
     /// </summary>
-    IEnumerator JoystiockOn(){
+    IEnumerator JoystickOn(){
         yield return new WaitForSeconds(1.2f);
         joystick.SetActive(true);
         }
