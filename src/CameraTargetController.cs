@@ -21,6 +21,6 @@ public class CameraTargetController : MonoBehaviour
     void CamTarget(){
         // LevelNo is 1-based; a missing key returns 0 and indexes -1, which throws. The level
         // object's first child is the camera target.
-        mc.GetComponent<VehicleCamera>().target  = LevelsTargets[PlayerPrefs.GetInt("LevelNo") - 1].transform.GetChild(0).transform;
+        mc.GetComponent<VehicleCamera>().target  = LevelsTargets[PlayerPrefs.GetInt("LevelNo") - 1].transform.GetChild(0);
     }
 }

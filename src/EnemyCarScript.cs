@@ -78,20 +78,20 @@ public class EnemyCarScript : MonoBehaviour
     /// Needs at least five entries.
     /// </summary>
     void CheckPlayer(){
-        if(players[0].gameObject.activeSelf == true){
+        if(players[0].activeSelf == true){
             Player = players[0];
         }
         
-        if(players[1].gameObject.activeSelf == true){
+        if(players[1].activeSelf == true){
             Player = players[1];
         }
-        if(players[2].gameObject.activeSelf == true){
+        if(players[2].activeSelf == true){
             Player = players[2];
         }
-        if(players[3].gameObject.activeSelf == true){
+        if(players[3].activeSelf == true){
             Player = players[3];
         }
-        if(players[4].gameObject.activeSelf == true){
+        if(players[4].activeSelf == true){
             Player = players[4];
         }
 
@@ -125,13 +125,13 @@ public class EnemyCarScript : MonoBehaviour
      /// Melee hits cost 0.2 each, so five hits empty a full bar.
      /// </summary>
      void OnTriggerEnter(Collider col){
-       if(col.GetComponent<Collider>().tag =="PlayerHand"){   
+       if(col.tag =="PlayerHand"){   
             enemyHealthbar.fillAmount -= 0.2f;
        }
-        if(col.GetComponent<Collider>().tag =="DogMouth"){   
+        if(col.tag =="DogMouth"){   
             enemyHealthbar.fillAmount -= 0.2f;
        }
-        if(col.GetComponent<Collider>().tag =="PlayerKick"){   
+        if(col.tag =="PlayerKick"){   
             enemyHealthbar.fillAmount -= 0.2f;
        }
 

@@ -40,7 +40,7 @@ public class EnemyRobotScript : MonoBehaviour
     }
 
     void CheckPlayer(){
-        if(players[0].gameObject.activeSelf == true){
+        if(players[0].activeSelf == true){
             Player = players[0];
         }
         
@@ -131,14 +131,14 @@ public class EnemyRobotScript : MonoBehaviour
    }
 
    void OnTriggerEnter(Collider col){
-       if(col.GetComponent<Collider>().tag =="PlayerHand"){   
+       if(col.tag =="PlayerHand"){   
             // Each melee hit also plays a head-hit reaction, interrupting other animations.
             enemyHealthbar.fillAmount -= 0.2f;anim.Play("big_hit_to_head");
        }
-        if(col.GetComponent<Collider>().tag =="DogMouth"){   
+        if(col.tag =="DogMouth"){   
             enemyHealthbar.fillAmount -= 0.2f;anim.Play("big_hit_to_head");
        }
-        if(col.GetComponent<Collider>().tag =="PlayerKick"){   
+        if(col.tag =="PlayerKick"){   
             enemyHealthbar.fillAmount -= 0.2f;anim.Play("big_hit_to_head");
        }
 

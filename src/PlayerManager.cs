@@ -64,7 +64,7 @@ public class PlayerManager : MonoBehaviour {
 
 	public void RideBike(){
 		this.gameObject.GetComponent<Animator> ().Play ("BikeRide");
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().HideControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().HideControls ();
 		// This is set for the bike as well, so the flag marks any mounted vehicle, not only the
 		// jeep.
 		GamePlayUIController.isCarSelected = true;
@@ -88,7 +88,7 @@ public class PlayerManager : MonoBehaviour {
 		this.gameObject.transform.rotation = BikeSittingRef.transform.rotation;
 		BikeSittingRef.transform.parent.gameObject.SetActive (true);
 		this.gameObject.GetComponent<Animator> ().Play ("BikeUnRide");
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().HideControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().HideControls ();
 		GamePlayUIController.isCarSelected = false;
 		PlayerBike.GetComponent<MapMarker> ().isActive = true;
 		MapController.playerTransform = this.gameObject.transform;
@@ -99,7 +99,7 @@ public class PlayerManager : MonoBehaviour {
 	IEnumerator BikeUnRideWait(){
 		yield return new WaitForSeconds(1.2f);
 		this.gameObject.transform.SetParent (null);
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().ShowControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().ShowControls ();
 		PlayerBike.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
 		PlayerBike.GetComponent<BikeControl> ().enabled = false;
 		Mc.GetComponent<VehicleCamera> ().SetTarget (this.gameObject.transform);
@@ -115,11 +115,11 @@ public class PlayerManager : MonoBehaviour {
 		PlayerOnBike.SetActive (true);
 		// The hidden player is carried as a child of the bike, while PlayerOnBike is what shows
 		// during the ride.
-		this.gameObject.transform.SetParent (PlayerBike.gameObject.transform);
+		this.gameObject.transform.SetParent (PlayerBike.transform);
 		// No yield may follow in this coroutine. Deactivating this object stops its coroutines, so
 		// only the statements already running still finish.
 		this.gameObject.SetActive (false);
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().ShowControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().ShowControls ();
 		PlayerBike.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
 		PlayerBike.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeRotationZ;
 		PlayerBike.GetComponent<BikeControl> ().enabled = true;
@@ -131,7 +131,7 @@ public class PlayerManager : MonoBehaviour {
 
 	public void RideCar(){
 		this.gameObject.GetComponent<Animator> ().Play ("JeepRide");
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().HideControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().HideControls ();
 		GamePlayUIController.isCarSelected = true;
 
 		this.gameObject.transform.position = CarSittingRef.transform.position;
@@ -149,11 +149,11 @@ public class PlayerManager : MonoBehaviour {
 	IEnumerator CarRideWait(){
 		yield return new WaitForSeconds(1.5f);
 		PlayerInJeep.SetActive (true);
-		this.gameObject.transform.SetParent (PlayerJeep.gameObject.transform);
+		this.gameObject.transform.SetParent (PlayerJeep.transform);
 		this.gameObject.SetActive (false);
 		PlayerJeep.GetComponent<BoxCollider> ().enabled = true;
 		PlayerJeep.GetComponent<Rigidbody> ().isKinematic = false;
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().ShowControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().ShowControls ();
 		PlayerJeep.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
 		Mc.GetComponent<VehicleCamera> ().SetTarget (PlayerJeep.transform);
 		Mc.GetComponent<VehicleCamera> ().height = 2.28f;
@@ -167,7 +167,7 @@ public class PlayerManager : MonoBehaviour {
 		this.gameObject.transform.rotation = CarSittingRef.transform.rotation;
 		CarSittingRef.transform.parent.gameObject.SetActive (true);
 		this.gameObject.GetComponent<Animator> ().Play ("JeepUnRide");
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().HideControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().HideControls ();
 		PlayerJeep.GetComponent<BoxCollider> ().enabled = false;
 		// From here the jeep stays kinematic until CarRideWait clears it. CarUnrideWait only adds
 		// frozen constraints.
@@ -182,7 +182,7 @@ public class PlayerManager : MonoBehaviour {
 	IEnumerator CarUnrideWait(){
 		yield return new WaitForSeconds(1.5f);
 		this.gameObject.transform.SetParent (null);
-		GameObject.FindGameObjectWithTag ("GameControllerUI").gameObject.GetComponent<GamePlayUIController> ().ShowControls ();
+		GameObject.FindGameObjectWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().ShowControls ();
 		PlayerJeep.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
 		PlayerJeep.GetComponent<BoxCollider> ().enabled = true;
 		Mc.GetComponent<VehicleCamera> ().SetTarget (this.gameObject.transform);
