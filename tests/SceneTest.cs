@@ -5,7 +5,7 @@ using Xunit;
 // The engine stand-in and the scripts keep static state.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test builds the few objects that its job needs, as a scene holds them, on a fresh engine.
+// Each test builds the few objects that its scripts need, as a scene holds them, on a fresh engine.
 public abstract class SceneTest
 {
 	protected SceneTest() => Engine.Reset();
